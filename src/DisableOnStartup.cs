@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableOnStartup : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		this.gameObject.SetActive(false);
+	}
+}

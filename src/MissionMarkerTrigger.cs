@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class MissionMarkerTrigger : MonoBehaviour {
+
+	public GameObject caption; 
+	public bool isActive;
+	private PlayerController player;
+
+	public bool oneShot = true;
+	
+	private bool canFire = true;
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void FixedUpdate()
+	{
+		if(Input.GetButtonDown("Fire1") && player != null && canFire)
+		{
+			player.onTriggerActivate(gameObject);
+			canFire = !oneShot;
+			caption.SetActive(canFire);
+			isActive = true;
+			
+		}
+	}
+	void OnTriggerEnter(Collider other){
+		
+		PlayerController pc = other.gameObject.GetComponent<PlayerController>();
+		if (pc){
+			player = pc;
+			caption.SetActive(canFire);
+		}
+	}
+	void OnTriggerExit(Collider other){
+		PlayerController pc = other.gameObject.GetComponent<PlayerController>();
+		if (pc){
+			player = null;
+			caption.SetActive(false);
+		}
+	}
+	void OnDestroy()
+	{
+		caption.SetActive(false);
+	}
+}
