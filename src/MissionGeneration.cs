@@ -89,7 +89,7 @@ public class MissionGeneration : MonoBehaviour {
 			list.Add(MissionRequirements.Zombifier);
 		}
 		if (random < specialBurialDiffMods[difficultyIndex]){
-			list.Add((MissionRequirements) Random.Range(3,4));
+			list.Add((MissionRequirements) Random.Range(3,5));
 		}
 	}
 
