@@ -14,14 +14,13 @@ public static class Program {
 		while ((line = System.Console.ReadLine()) != null) {
 			int frames = 1;
 			float horizontal = 0, vertical = 0;
-			List<string> buttons = new List<string>();
-			List<KeyCode> keys = new List<KeyCode>();
+			// Input keeps what is pressed for the next frame, the first of this line's.
 			foreach (string word in line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) {
 				switch (word) {
-				case "x": buttons.Add("Fire1"); break;
-				case "z": buttons.Add("Cancel"); break;
-				case "q": keys.Add(KeyCode.Q); break;
-				case "w": keys.Add(KeyCode.W); break;
+				case "x": Input.press("Fire1"); break;
+				case "z": Input.press("Cancel"); break;
+				case "q": Input.press(KeyCode.Q); break;
+				case "w": Input.press(KeyCode.W); break;
 				case "left": horizontal = -1; break;
 				case "right": horizontal = 1; break;
 				case "up": vertical = 1; break;
@@ -33,10 +32,6 @@ public static class Program {
 				}
 			}
 			for (int i = 0; i < frames; i++) {
-				if (i == 0) {
-					buttons.ForEach(Input.press);
-					keys.ForEach(Input.press);
-				}
 				Input.hold("Horizontal", horizontal);
 				Input.hold("Vertical", vertical);
 				Engine.frame();
