@@ -12,7 +12,8 @@ public static class Program {
 		Dictionary<string, string> shown = show(scene, new Dictionary<string, string>());
 		string line;
 		while ((line = System.Console.ReadLine()) != null) {
-			int frames = 1;
+			// Two if none: the press, then the game's next tick, which answers it.
+			int frames = 2;
 			float horizontal = 0, vertical = 0;
 			// Input keeps what is pressed for the next frame, the first of this line's.
 			foreach (string word in line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) {

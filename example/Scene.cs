@@ -94,7 +94,7 @@ public class Scene {
 		briefingPanel = panel("BriefingPanel", out briefingText);
 		debriefingPanel = panel("DebriefingPanel", out debriefingText);
 
-		// Last, so that it sees in the same tick what the triggers did.
+		// The game's state, which answers on its next tick what the triggers did.
 		gameLogic = new GameObject("GameLogic").AddComponent<GameLogic>();
 		gameLogic.timeDisplay = timeDisplay;
 		gameLogic.timeBar = timeBar;

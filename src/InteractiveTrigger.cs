@@ -10,12 +10,12 @@ public class InteractiveTrigger : MonoBehaviour {
 
 	private bool canFire = true;
 
-	void FixedUpdate()
+	void Update()
 	{
 		if(Input.GetButtonDown("Fire1") && player != null && canFire)
 		{
-			player.onTriggerActivate(gameObject);
-			canFire = !oneShot;
+			// A one-shot trigger stays ready when a purchase fails.
+			canFire = !player.onTriggerActivate(gameObject) || !oneShot;
 			caption.SetActive(canFire);
 			isActive = true;
 

@@ -17,15 +17,10 @@ public class MissionMarkerTrigger : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
-	}
-
-	void FixedUpdate()
-	{
 		if(Input.GetButtonDown("Fire1") && player != null && canFire)
 		{
-			player.onTriggerActivate(gameObject);
-			canFire = !oneShot;
+			// A one-shot trigger stays ready when a purchase fails.
+			canFire = !player.onTriggerActivate(gameObject) || !oneShot;
 			caption.SetActive(canFire);
 			isActive = true;
 			

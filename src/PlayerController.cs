@@ -18,7 +18,8 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	
-	public void onTriggerActivate(GameObject trigger){
+	// False when a purchase fails.
+	public bool onTriggerActivate(GameObject trigger){
 		switch (trigger.name)
 		{
 		// Coffin pickup logic
@@ -125,8 +126,9 @@ public class PlayerController : MonoBehaviour {
 		Purchasable purchase = trigger.GetComponent<Purchasable>();
 		if (purchase)
 		{
-			purchase.purchase();
+			return purchase.purchase();
 		}
+		return true;
 	}
 	
 	void FixedUpdate()

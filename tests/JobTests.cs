@@ -44,6 +44,7 @@ public class JobTests {
 		scene.gameLogic.newMissionChance = 1;
 		run(50, 0, 1);
 		press("Fire1");
+		run(1);
 	}
 
 	Mission accept() {
@@ -89,6 +90,7 @@ public class JobTests {
 		GameObject caption = scene.missionTrigger.GetComponent<InteractiveTrigger>().caption;
 		Assert.True(caption.activeSelf);
 		press("Fire1");
+		run(1);
 		Assert.Equal(GameState.Briefing, scene.gameLogic.gameState);
 		Assert.True(scene.briefingPanel.activeSelf);
 		Assert.EndsWith("Press 'X' to Accept or 'Z' Cancel.", scene.briefingText.text);
@@ -106,6 +108,7 @@ public class JobTests {
 		Assert.Equal(GameState.Idle, scene.gameLogic.gameState);
 		run(1);
 		press("Fire1");
+		run(1);
 		press("Fire1");
 		Mission mission = scene.missionSystem.getCurrentMission();
 		Assert.Equal(GameState.Mission, scene.gameLogic.gameState);
@@ -317,6 +320,7 @@ public class JobTests {
 
 	[Fact]
 	public void purchaseNeedsTheMoneyThenShowsTheFacilityAndRaisesTheDifficulty() {
+		trigger("Chapel spot").GetComponent<InteractiveTrigger>().oneShot = true;
 		MoneyManager.instance.earn(999);
 		run(100, -1, -0.5f);
 		press("Fire1");
@@ -376,9 +380,29 @@ public class JobTests {
 		scene.coffinSpawner.SpawnCoffins(3);
 		run(50, 1, 0);
 		Assert.True(pickup.caption.activeSelf);
-		press("Fire1");
+		Input.press("Fire1");
+		Engine.frame(0);
+		Assert.Single(carried());
 		press("Fire1");
 		Assert.Single(carried());
 		Assert.False(pickup.caption.activeSelf);
+		// The twin, on a one-shot purchase spot: pressed in frames with no physics step, it stays
+		// ready when the purchase fails.
+		GameObject spot = new GameObject("Marker spot");
+		spot.transform.localPosition = scene.player.transform.position;
+		spot.AddComponent<SphereCollider>().isTrigger = true;
+		spot.AddComponent<MissionMarkerTrigger>().caption = new GameObject("Marker spot caption");
+		Purchasable purchasable = spot.AddComponent<Purchasable>();
+		purchasable.spawnObject = spot;
+		purchasable.purchasableObject = trigger("MorticianTrigger");
+		purchasable.price = 1500;
+		run(1);
+		Input.press("Fire1");
+		Engine.frame(0);
+		MoneyManager.instance.earn(1500);
+		Input.press("Fire1");
+		Engine.frame(0);
+		Assert.True(trigger("MorticianTrigger").activeSelf);
+		Assert.Equal(0, money());
 	}
 }

@@ -58,12 +58,16 @@ namespace UnityEngine
 			Input.release();
 		}
 
-		// One frame: Start, FixedUpdate, physics, Update, then the frame's destroys.
-		public static void frame()
+		// One frame: Start, FixedUpdate and physics for each physics step (none in a frame that
+		// comes sooner than the next step), Update, then the frame's destroys.
+		public static void frame(int physicsSteps = 1)
 		{
 			call("Start");
-			call("FixedUpdate");
-			physics();
+			for (int i = 0; i < physicsSteps; i++)
+			{
+				call("FixedUpdate");
+				physics();
+			}
 			call("Update");
 			foreach (GameObject o in doomed.Distinct().ToList())
 			{
