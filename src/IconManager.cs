@@ -37,10 +37,10 @@ public class IconManager : MonoBehaviour {
 	}
 
 	public void setForMission(Mission mission){
-		bool hasGravePnly = true;
+		bool hasGraveOnly = true;
 		foreach(MissionRequirements req in mission.requirements){
 			if (req == MissionRequirements.Bagger288 || req == MissionRequirements.SunBurn){
-				hasGravePnly = false;
+				hasGraveOnly = false;
 			}
 		}
 		int iconCounter = 0;
@@ -52,7 +52,7 @@ public class IconManager : MonoBehaviour {
 		}
 			
 
-		if (hasGravePnly){
+		if (hasGraveOnly){
 			icons[iconCounter].SetActive(true);
 			icons[iconCounter].GetComponent<Image>().sprite = spriteGrave;
 			iconCounter++;	
