@@ -134,25 +134,25 @@ public class PlayerController : MonoBehaviour {
 	void FixedUpdate()
 	{
 		Vector3 movement = Vector3.zero;
-		Vector3 ceremony = Vector3.zero;
+		Vector3 rawMovement = Vector3.zero;
 		// Without GameLogic, or outside Mission and Idle, input stays zero and horizontal motion
 		// stops.
 		if (GameLogic.instance && GameLogic.instance.shouldHaveControlOverAvatar())
 		{
 			movement = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
-			ceremony = new Vector3(Input.GetAxisRaw("Horizontal"), 0, Input.GetAxisRaw("Vertical"));
+			rawMovement = new Vector3(Input.GetAxisRaw("Horizontal"), 0, Input.GetAxisRaw("Vertical"));
 			
 		}
 		// Turned by the camera's yaw so that "up" moves away from the camera.
 		movement = Quaternion.Euler(0, mainCamera.eulerAngles.y, 0) * movement;
-		ceremony = Quaternion.Euler(0, mainCamera.eulerAngles.y, 0) * ceremony;
-		if (ceremony != Vector3.zero) {
-			Vector3 direction = ceremony.normalized;
+		rawMovement = Quaternion.Euler(0, mainCamera.eulerAngles.y, 0) * rawMovement;
+		if (rawMovement != Vector3.zero) {
+			Vector3 direction = rawMovement.normalized;
 			transform.localRotation = Quaternion.AngleAxis(180 + (Mathf.Atan2(direction.x,direction.z) * Mathf.Rad2Deg), new Vector3(0,1,0));
 		}
 		// Raw axes give a speed of 6, and about 8.5 on diagonals. y keeps the Rigidbody's vertical
 		// speed so gravity still acts.
-		var newVelocity = ceremony * 6;
+		var newVelocity = rawMovement * 6;
 		newVelocity.y = GetComponent<Rigidbody>().velocity.y;
 		GetComponent<Rigidbody>().velocity = newVelocity;
 	
