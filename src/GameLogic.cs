@@ -129,7 +129,7 @@ public class GameLogic : MonoBehaviour {
 			reasonText += string.Format("Penalty: -${0}\n", penalty);
 		}
 		reasonText += string.Format("Total: ${0}\n", payout);
-		if (penalty <= 500){
+		if (penalty <= penaltyPerSin){
 			reasonText += "\nI'm diggin' it!";
 		}
 		debriefingTextObj.GetComponent<Text>().text = reasonText;
