@@ -80,8 +80,7 @@ public class GameLogic : MonoBehaviour {
 	
 	private void startBriefing(Mission mission)
 	{
-		string briefingText = missionTextGenerator.GenerateMissionText(mission);
-		briefingTextObj.GetComponent<Text>().text = briefingText;
+		briefingTextObj.GetComponent<Text>().text = missionTextGenerator.GenerateMissionText(mission);
 		briefingPanel.SetActive(true);
 	}
 
