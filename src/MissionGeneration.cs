@@ -31,8 +31,8 @@ public class MissionGeneration : MonoBehaviour {
 
 	private Difficulty currentDifficulty;
 
-	private MissionGeneration.DifficultyMods staticDifficultyMods;
-	private MissionGeneration.DifficultyMods currentDifficultyMods;
+	private DifficultyMods staticDifficultyMods;
+	private DifficultyMods currentDifficultyMods;
 
 	// Use this for initialization
 	void Start () {
@@ -40,7 +40,7 @@ public class MissionGeneration : MonoBehaviour {
 		staticDifficultyMods.time = 1.2f;
 		staticDifficultyMods.reward = 1f;
 
-		currentDifficultyMods = new MissionGeneration.DifficultyMods();
+		currentDifficultyMods = new DifficultyMods();
 	}
 	
 	// Update is called once per frame
