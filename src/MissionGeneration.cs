@@ -31,14 +31,14 @@ public class MissionGeneration : MonoBehaviour {
 
 	private Difficulty currentDifficulty;
 
-	private DifficultyMods staticDifficultyMods;
+	private DifficultyMods baseDifficultyMods;
 	private DifficultyMods currentDifficultyMods;
 
 	// Use this for initialization
 	void Start () {
-		staticDifficultyMods.coffin = 1.5f;
-		staticDifficultyMods.time = 1.2f;
-		staticDifficultyMods.reward = 1f;
+		baseDifficultyMods.coffin = 1.5f;
+		baseDifficultyMods.time = 1.2f;
+		baseDifficultyMods.reward = 1f;
 
 		currentDifficultyMods = new DifficultyMods();
 	}
@@ -93,13 +93,13 @@ public class MissionGeneration : MonoBehaviour {
 		}
 	}
 
-	private void SetCurrentDifficultyMods(int mod)
+	private void SetCurrentDifficultyMods(int difficultyLevel)
 	{
-		// mod is the Difficulty value 1–6, so each scale grows linearly: coffin 1.5 at VEASY, 9 at
-		// IMPOSSIBRU.
-		currentDifficultyMods.coffin = staticDifficultyMods.coffin * mod ;
-		currentDifficultyMods.reward = staticDifficultyMods.reward * mod;
-		currentDifficultyMods.time = staticDifficultyMods.time * mod;
+		// difficultyLevel is the Difficulty value 1–6, so each scale grows linearly: coffin 1.5 at
+		// VEASY, 9 at IMPOSSIBRU.
+		currentDifficultyMods.coffin = baseDifficultyMods.coffin * difficultyLevel;
+		currentDifficultyMods.reward = baseDifficultyMods.reward * difficultyLevel;
+		currentDifficultyMods.time = baseDifficultyMods.time * difficultyLevel;
 	}
 
 	void DetermineDifficulty()
