@@ -22,9 +22,9 @@ public class MoneyManager : MonoBehaviour {
 	/// <summary>
 	/// Negative amounts spend, and nothing stops the total going below zero.
 	/// </summary>
-	public void earn(int x)
+	public void earn(int amount)
 	{
-		money += x;
+		money += amount;
 	}
 
 	public int getMoney()
