@@ -7,7 +7,7 @@ public class CameraPlayerFollow : MonoBehaviour
 
 	void FixedUpdate()
 	{		
-		Vector3 desiredPosition = target.position + transform.localRotation * new Vector3(0,0,(-100));
+		Vector3 desiredPosition = target.position + transform.localRotation * new Vector3(0,0,-100);
 
 		// Keeps expFactor of the old position each tick; 0.9 closes 10% of the gap.
 		transform.localPosition = transform.localPosition * expFactor + desiredPosition * (1 - expFactor);

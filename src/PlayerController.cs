@@ -35,7 +35,7 @@ public class PlayerController : MonoBehaviour {
 				Transform carriedCoffin = (Transform)Instantiate(coffinPrefab, Vector3.zero, Quaternion.identity);
 				carriedCoffin.localScale *= 0.75f;
 				carriedCoffin.parent = transform;
-				carriedCoffin.localPosition = new Vector3(-0.7f, (coffinOrderNumber)*0.45f, 0);
+				carriedCoffin.localPosition = new Vector3(-0.7f, coffinOrderNumber*0.45f, 0);
 				carriedCoffin.localRotation = Quaternion.Euler(new Vector3(0, 90 + (Random.value * 32f) - 16f, 0));
 				carriedCoffins.Add(carriedCoffin.gameObject);
 			}
